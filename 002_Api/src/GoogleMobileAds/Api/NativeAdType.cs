@@ -1,0 +1,10 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// The kinds of native ad that can be requested.
+    /// </summary>
+    public enum NativeAdType
+    {
+        CustomTemplate
+    }
+}
