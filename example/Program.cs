@@ -74,17 +74,16 @@ public static class Example
         s.AppendLine($"scene {Engine.scene}  timeScale {Time.timeScale}  volume {AudioListener.volume}");
         foreach (string drawn in GUI.drawn)
             s.AppendLine("  gui " + drawn);
-        Camera cam = Camera.main;
         foreach (GameObject go in Engine.objects)
         {
-            Vector3 p = go.transform.position;
-            s.Append($"  {go.name} [{go.tag}] {(Vector2)p}");
-            if (cam)
+            s.Append($"  {go.name} [{go.tag}] {(Vector2)go.transform.position}");
+            if (Camera.main)
             {
-                Vector3 c = cam.transform.position;
-                float pixels = Screen.height / (2f * cam.orthographicSize);
-                s.Append($" screen {Screen.width / 2f + (p.x - c.x) * pixels:0},{Screen.height / 2f + (p.y - c.y) * pixels:0}");
+                Vector2 p = ScreenPoint(go.transform.position);
+                s.Append($" screen {p.x:0},{p.y:0}");
             }
+            if (go.transform.localScale.x != 1f)
+                s.Append($" scale {go.transform.localScale.x:0.00}");
             if (go.GetComponent<Camera>() is Camera camera)
                 s.Append($" size {camera.orthographicSize:0.00}");
             s.AppendLine();
@@ -92,6 +91,15 @@ public static class Example
         foreach (var pref in PlayerPrefs.values)
             s.AppendLine($"  pref {pref.Key} = {pref.Value}");
         return s.ToString();
+    }
+
+    /// <summary>Where a point of the level is on the screen, in the pixels that touch takes.</summary>
+    public static Vector2 ScreenPoint(Vector3 p)
+    {
+        Camera cam = Camera.main;
+        Vector3 c = cam.transform.position;
+        float pixels = Screen.height / (2f * cam.orthographicSize);
+        return new Vector2(Screen.width / 2f + (p.x - c.x) * pixels, Screen.height / 2f + (p.y - c.y) * pixels);
     }
 
     /// <summary>The build list: 0 main menu, 1 level select, 2 to 21 levels 1 to 20, 22 credits.</summary>
@@ -141,7 +149,7 @@ public static class Example
         if (cs)
         {
             camera.AddComponent<PsychoCameraCS>();
-            Circle(Place(new GameObject("Bomb") { tag = "Bomb" }, -3f, 3f), 0.5f, true);
+            Circle(Place(new GameObject("Bomb") { tag = "Bomb" }, -2f, 1.2f), 0.5f, true);
             Circle(Place(new GameObject("Glue"), 0f, -3f), 0.7f, true);
             Circle(Place(new GameObject("ReverseZone") { tag = "ReverseZone" }, 9f, 1f), 1f, true);
             SlingShotCS s = sling.AddComponent<SlingShotCS>();
