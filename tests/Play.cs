@@ -28,8 +28,8 @@ public static class Play
         return Do($"touch Began {x} {y}", $"touch Moved {x - dx / 2} {y - dy / 2}", $"touch Moved {x - dx} {y - dy}", $"touch Ended {x - dx} {y - dy}");
     }
 
-    /// <summary>The bird whose control script is on.</summary>
-    public static GameObject HandedOut() => Tagged("Player").Last(b => b.GetComponent<PsychoBirdJS>()?.enabled == true || b.GetComponent<PsychoBirdCS>()?.enabled == true);
+    /// <summary>The bird last handed out: birds are handed out from the last one created down.</summary>
+    public static GameObject HandedOut() => Tagged("Player").First(b => b.GetComponent<PsychoBirdJS>()?.enabled == true || b.GetComponent<PsychoBirdCS>()?.enabled == true);
 
     public static GameObject[] Tagged(string tag) => GameObject.FindGameObjectsWithTag(tag);
 
