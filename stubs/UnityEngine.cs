@@ -160,7 +160,7 @@ namespace UnityEngine
     /// <summary>The engine's frame loop, driven by the example: not a Unity type.</summary>
     public static class Engine
     {
-        public const float frameTime = 1f / 60f;
+        private const float frameTime = 1f / 60f;
         public static readonly List<GameObject> objects = new List<GameObject>();
         /// <summary>Lays out the scene of a build index; set by the example.</summary>
         public static Action<int> build;
