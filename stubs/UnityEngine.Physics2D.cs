@@ -77,7 +77,7 @@ namespace UnityEngine
                     CircleCollider2D a = all[i], b = all[j];
                     Rigidbody2D ra = a.GetComponent<Rigidbody2D>(), rb = b.GetComponent<Rigidbody2D>();
                     float depth = Radius(a) + Radius(b) - Vector2.Distance(a.transform.position, b.transform.position);
-                    if ((ra == null && rb == null) || depth <= 0f || !a || !b)
+                    if ((ra == null && rb == null) || depth <= 0f)
                         continue;
                     now.Add((a, b));
                     bool entered = !touching.Contains((a, b));
