@@ -127,12 +127,7 @@ public class CsLevelTests
     public void PauseStopsTheLevelAndTheSoundChoiceIsSaved()
     {
         Play.Start("cs", 2);
-        GameObject enemy = Play.Tagged("Bird")[0];
-        Assert.Equal(1, Play.Count(Play.Do("click 1230 50", "frames 1", "show"), "Paused!!!"));
-        Vector3 p = enemy.transform.position;
-        Play.Do("frames 30", "click 694 340");
-        Assert.Equal(p, enemy.transform.position);
-        Assert.Equal(0f, AudioListener.volume);
+        Play.PauseThenMute("click 1230 50", "click 694 340");
         Assert.Equal(0, PlayerPrefs.GetInt("SoundOn"));
         Play.Do("click 640 502", "frames 1", "click 1230 50", "frames 1");
         Assert.Equal(1, Play.Count(Example.Show(), "72x72 muteIcon"));

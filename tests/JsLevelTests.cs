@@ -132,15 +132,10 @@ public class JsLevelTests
     public void PauseStopsEverythingAndTheSoundButtonMutes()
     {
         Play.Start("js", 2);
-        GameObject enemy = Play.Tagged("Bird")[0];
-        Assert.Equal(1, Play.Count(Play.Do("click 1239 41", "frames 1", "show"), "Paused!!!"));
-        Vector3 p = enemy.transform.position;
-        Play.Do("frames 30", "click 694 376");
-        Assert.Equal(p, enemy.transform.position);
-        Assert.Equal(0f, AudioListener.volume);
+        Vector3 p = Play.PauseThenMute("click 1239 41", "click 694 376");
         Play.Do("click 694 376", "click 832 491", "frames 30");
         Assert.Equal(1f, AudioListener.volume);
-        Assert.NotEqual(p, enemy.transform.position);
+        Assert.NotEqual(p, Play.Tagged("Bird")[0].transform.position);
         Play.Do("key Escape");
         Assert.Equal(0f, Time.timeScale);
         Play.Do("key Escape");

@@ -28,6 +28,18 @@ public static class Play
         return Do($"touch Began {x} {y}", $"touch Moved {x - dx / 2} {y - dy / 2}", $"touch Moved {x - dx} {y - dy}", $"touch Ended {x - dx} {y - dy}");
     }
 
+    /// <summary>Pauses, sees that the enemy stays put, then presses the sound button; returns where the enemy stays.</summary>
+    public static Vector3 PauseThenMute(string pauseClick, string soundClick)
+    {
+        GameObject enemy = Tagged("Bird")[0];
+        Assert.Equal(1, Count(Do(pauseClick, "frames 1", "show"), "Paused!!!"));
+        Vector3 p = enemy.transform.position;
+        Do("frames 30", soundClick);
+        Assert.Equal(p, enemy.transform.position);
+        Assert.Equal(0f, AudioListener.volume);
+        return p;
+    }
+
     /// <summary>The bird last handed out: birds are handed out from the last one created down.</summary>
     public static GameObject HandedOut() => Tagged("Player").First(b => b.GetComponent<PsychoBirdJS>()?.enabled == true || b.GetComponent<PsychoBirdCS>()?.enabled == true);
 
