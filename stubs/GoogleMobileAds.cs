@@ -1,6 +1,8 @@
 // Stand-in for the Google Mobile Ads plug-in (GoogleMobileAds.Api): no ad network is reached.
-// Loading a request makes the ad loaded, and Show prints which ad unit was shown.
+// Loading is asynchronous as with a network: a requested ad is loaded from the next frame on.
+// Show prints which ad unit was shown.
 using System;
+using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
@@ -15,13 +17,13 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         private readonly string adUnitId;
-        private bool loaded;
+        private float? requestedAt;
 
         public InterstitialAd(string adUnitId) => this.adUnitId = adUnitId;
 
-        public void LoadAd(AdRequest request) => loaded = request != null;
+        public void LoadAd(AdRequest request) => requestedAt = request != null ? Engine.time : null;
 
-        public bool IsLoaded() => loaded;
+        public bool IsLoaded() => Engine.time > requestedAt;
 
         public void Show() => Console.WriteLine("Interstitial shown: " + adUnitId);
     }

@@ -16,7 +16,8 @@ public class MenuTests
     [Fact]
     public void TheMainMenuShowsTheInterstitialAtStart()
     {
-        Assert.Contains("Interstitial shown: YOUR_AD_UNIT_ID", Play.Start("js", 0));
+        string printed = Play.Start("js", 0) + Play.Do("frames 2");
+        Assert.Equal(1, Play.Count(printed, "Interstitial shown: YOUR_AD_UNIT_ID"));
     }
 
     [Fact]

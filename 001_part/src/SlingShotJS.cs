@@ -51,7 +51,7 @@ public class SlingShotJS : MonoBehaviour
             // reaches home once it passes 1.
             _time += Time.deltaTime;
             //now we lerp the position back to the grabbers "home" position
-            grabber.position = Vector2.Lerp(grabber.position, grabberPos, _time);
+            grabber.position = Vector3.Lerp(grabber.position, grabberPos, _time);
         }
     }
 

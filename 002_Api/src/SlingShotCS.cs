@@ -37,7 +37,7 @@ public class SlingShotCS : MonoBehaviour {
 		else{
 			_time += Time.deltaTime;
 			// _time is reset on Deactivate, so the grabber settles back within about one second.
-			grabber.position = Vector2.Lerp(grabber.position, grabberPos, _time);
+			grabber.position = Vector3.Lerp(grabber.position, grabberPos, _time);
 			
 		}
 
