@@ -167,6 +167,8 @@ namespace UnityEngine
         public static int scene;
         public static bool quit;
         internal static float time;
+        /// <summary>Frames run since the reset, whatever the time scale.</summary>
+        internal static int frame;
         internal static int? next;
         internal static readonly List<(GameObject go, float at)> doomed = new List<(GameObject, float)>();
         private static readonly List<Routine> routines = new List<Routine>();
@@ -186,6 +188,7 @@ namespace UnityEngine
             next = null;
             quit = false;
             time = 0f;
+            frame = 0;
             Time.timeScale = 1f;
             AudioListener.volume = 1f;
             PlayerPrefs.values.Clear();
@@ -223,6 +226,7 @@ namespace UnityEngine
         {
             if (next is int pending)
                 Load(pending);
+            frame++;
             Time.deltaTime = frameTime * Time.timeScale;
             time += Time.deltaTime;
             foreach (MonoBehaviour b in Live().Where(b => !b.started && b.enabled))
