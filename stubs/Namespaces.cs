@@ -1,5 +1,3 @@
-// Stand-in: empty namespaces that the scripts name only in `using` lines (the UnityScript runtime,
-// Boo.Lang, which no registry serves, and Unity Ads). Nothing in them is called.
-namespace Boo.Lang.Runtime { }
-namespace UnityScript.Lang { }
+// Stand-in: the empty Unity Ads namespace, which the scripts name only in a `using` line. Nothing in
+// it is called.
 namespace UnityEngine.Advertisements { }

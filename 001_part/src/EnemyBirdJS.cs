@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 /// <summary>
 /// An enemy that flies left along a sine path. It ends the game if it reaches the target, and fades

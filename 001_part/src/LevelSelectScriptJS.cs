@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 /// <summary>
 /// Serialisable level record with name, stars and unlock flag.

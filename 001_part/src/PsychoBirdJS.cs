@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 /// <summary>
 /// A player bird: moves to the slingshot, is dragged and thrown by touch, leaves a dotted trail,

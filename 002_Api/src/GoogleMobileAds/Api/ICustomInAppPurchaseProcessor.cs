@@ -1,7 +1,5 @@
 namespace GoogleMobileAds.Api
 {
-    using GoogleMobileAds.Api;
-
     /// <summary>
     /// Handles in-app purchases started from ads when custom handling is used.
     /// </summary>
