@@ -85,23 +85,23 @@ public class GameControllerJS : MonoBehaviour
             // button is taller. Subtracting bh keeps every button's bottom edge on the same line.
             float bh = sh * 0.12f * Mathf.Clamp(i, 1f, 1.5f);
             // For example, with sw = 1000: bw = 120 and gap = 30, so x = 290, 440 and 590.
-            buttonRect[i] = new Rect((sw - bw * 3f) / 2f - gap + (bw + gap) * (float)i, sh * 0.8f - bh - 20f, bw, bh);
+            buttonRect[i] = new Rect((sw - bw * 3f) / 2f - gap + (bw + gap) * i, sh * 0.8f - bh - 20f, bw, bh);
 
             if (i < 2)
             {
                 // Only two icons (help and sound) exist, so the third slot stays empty.
-                iconRect[i] = new Rect(sw / 2f - iwh * 1.5f + iwh * 1.75f * (float)i, sh * 0.5f - 20f, iwh, iwh);
+                iconRect[i] = new Rect(sw / 2f - iwh * 1.5f + iwh * 1.75f * i, sh * 0.5f - 20f, iwh, iwh);
             }
 
-            starRect[i] = new Rect((sw - swh * 3f) / 2f - sGap + (swh + sGap) * (float)i, sh * 0.4f, swh, swh);
+            starRect[i] = new Rect((sw - swh * 3f) / 2f - sGap + (swh + sGap) * i, sh * 0.4f, swh, swh);
         }
 
         textRect = new Rect(sw * 0.25f, sh * 0.2f, sw * 0.5f, sh * 0.2f);
 
         for (int j = 0; j < birdNum; j++)
         {
-            Vector3 birdPos = startPos.position + Vector3.right * distance * (float)j;
-            UnityEngine.Object.Instantiate(bird, birdPos, Quaternion.identity);
+            Vector3 birdPos = startPos.position + Vector3.right * distance * j;
+            Instantiate(bird, birdPos, Quaternion.identity);
             yield return new WaitForSeconds(0.25f);
         }
 

@@ -72,7 +72,7 @@ public class LevelSelectScriptJS : MonoBehaviour
 		GUI.DrawTexture(new Rect(sw * 0.85f - 5f, sh * 0.85f - 5f, sw * 0.15f, sh * 0.15f), nextIcon);
 		for (int i = startInt; i < startInt + 10; i++)
 		{
-			float x = (sw - (bh + gap) * 5f) / 2f + gap / 2f + (bh + gap) * (float)(i % 5);
+			float x = (sw - (bh + gap) * 5f) / 2f + gap / 2f + (bh + gap) * (i % 5);
 			float y = ((i % 10 < 5) ? (sh * 0.15f) : (sh * 0.5f));
 			// Tile i is unlocked when i <= maxSceneNum.
 			if (i < maxSceneNum + 1)
@@ -88,7 +88,7 @@ public class LevelSelectScriptJS : MonoBehaviour
 				int stars = PlayerPrefs.GetInt("Level" + (i + 2).ToString("00") + "Star");
 				for (int j = 0; j < 3; j++)
 				{
-					Rect screenRect = new Rect(x + bh / 3f * (float)j, y + bh, bh / 3f, bh / 3f);
+					Rect screenRect = new Rect(x + bh / 3f * j, y + bh, bh / 3f, bh / 3f);
 					GUI.DrawTexture(screenRect, starBG);
 					if (stars > j)
 					{

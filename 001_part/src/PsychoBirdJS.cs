@@ -59,7 +59,7 @@ public class PsychoBirdJS : MonoBehaviour
             if (dist > 0.2f)
             {
                 lastPosition = transform.position;
-                GameObject newDot = (GameObject)UnityEngine.Object.Instantiate(dot, transform.position, Quaternion.identity);
+                GameObject newDot = Instantiate(dot, transform.position, Quaternion.identity);
                 // Dots are parented to the first dot, so destroying it removes the whole trail.
                 newDot.transform.parent = firstDot.transform;
             }
@@ -83,7 +83,7 @@ public class PsychoBirdJS : MonoBehaviour
             if (Input.GetTouch(0).phase == TouchPhase.Began)
             {
                 RaycastHit2D raycastHit2D = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position), Vector2.zero);
-                if ((bool)raycastHit2D && raycastHit2D.transform.gameObject == gameObject)
+                if (raycastHit2D && raycastHit2D.transform.gameObject == gameObject)
                 {
                     ClickDown();
                 }
@@ -178,7 +178,7 @@ public class PsychoBirdJS : MonoBehaviour
 
     public virtual void MovePlayer(Vector2 touchPos)
     {
-        Vector3 worldPos = Camera.main.ViewportToWorldPoint(new Vector3(touchPos.x / (float)Screen.width, touchPos.y / (float)Screen.height, 10f));
+        Vector3 worldPos = Camera.main.ViewportToWorldPoint(new Vector3(touchPos.x / Screen.width, touchPos.y / Screen.height, 10f));
         Vector3 direction = worldPos - centerPos;
         float touchDist = Vector3.Distance(centerPos, worldPos);
         Ray ray = new Ray(centerPos, direction);
@@ -197,7 +197,7 @@ public class PsychoBirdJS : MonoBehaviour
         // The force scales with the pull: pulling twice as far throws twice as hard.
         rigid.AddForce(dir * jumpForce);
         GetComponent<AudioSource>().PlayOneShot(throwSound);
-        firstDot = (GameObject)UnityEngine.Object.Instantiate(dot, transform.position, Quaternion.identity);
+        firstDot = Instantiate(dot, transform.position, Quaternion.identity);
         slingShot.GetComponent<SlingShotJS>().Deactivate();
         Camera.main.GetComponent<PsychoCameraJS>().FollowMe();
         ((GameControllerJS)FindObjectOfType(typeof(GameControllerJS))).birdNum--;

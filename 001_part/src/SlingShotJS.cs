@@ -37,7 +37,7 @@ public class SlingShotJS : MonoBehaviour
         if (activated && target)
         {
             //we create a neww Vector2 from the pos of the slingshot (transform.position) to the pos of the target (target.position)
-            Vector2 delta = (Vector2)(target.position - transform.position);
+            Vector2 delta = target.position - transform.position;
             //cast a ray from slingshot's position to the delta we calculated above (that's the target choosed by the player)
             Ray ray = new Ray(transform.position, delta);
             //now that the player's activated the slingshot the grabber has to follow the target so we first set the grabber's transform.position ... 

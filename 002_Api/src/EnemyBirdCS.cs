@@ -109,7 +109,7 @@ public class EnemyBirdCS : MonoBehaviour {
 			// Places the splash one collider radius below the centre.
 			Vector3 spawnPos = transform.position - Vector3.up * GetComponent<CircleCollider2D>().radius;
             
-			GameObject splashClone = Instantiate(splash, spawnPos, Quaternion.identity) as GameObject;
+			GameObject splashClone = Instantiate(splash, spawnPos, Quaternion.identity);
             Destroy(splashClone, 0.4f);
 			Destroy (gameObject);
 		}

@@ -69,7 +69,7 @@ public class PsychoBirdCS : MonoBehaviour {
 			float dist = Vector2.Distance(transform.position, lastPosition);
 			if( dist > 0.2f){
 				lastPosition = transform.position;
-				GameObject go = Instantiate(dot, transform.position, Quaternion.identity) as GameObject;
+				GameObject go = Instantiate(dot, transform.position, Quaternion.identity);
 				go.transform.parent = firstDot.transform;
 			}
 		}
@@ -135,7 +135,7 @@ public class PsychoBirdCS : MonoBehaviour {
 
 		if(throwned && other.gameObject.tag == "Bird"){
 			other.gameObject.GetComponent<EnemyBirdCS>().KillBird();
-			GameObject a = Instantiate(smokePuff, (transform.position + other.transform.position)/2, Quaternion.identity) as GameObject;
+			GameObject a = Instantiate(smokePuff, (transform.position + other.transform.position)/2, Quaternion.identity);
 			Destroy(a,0.3f);
 		}
 	}
@@ -217,7 +217,7 @@ public class PsychoBirdCS : MonoBehaviour {
 		rigid.AddForce(dir*jumpForce);
 		_audio.PlayOneShot(throwSound);
 		_audio.Play();
-		firstDot = Instantiate(dot, transform.position, Quaternion.identity) as GameObject;
+		firstDot = Instantiate(dot, transform.position, Quaternion.identity);
 		//take back the slingshot
 		slingShotCS.Deactivate();
 		Camera.main.GetComponent<PsychoCameraCS>().FollowMe();
@@ -252,7 +252,7 @@ public class PsychoBirdCS : MonoBehaviour {
 			Destroy(firstDot,3f);
 			if(animationBool){
 				// The splash is placed at the bottom edge of the collider.
-				GameObject sp = Instantiate(splash, transform.position - Vector3.up*circle.radius, Quaternion.identity) as GameObject;
+				GameObject sp = Instantiate(splash, transform.position - Vector3.up*circle.radius, Quaternion.identity);
 				Destroy(sp,0.4f);
 			}
 			if(!lastBird){
@@ -268,7 +268,7 @@ public class PsychoBirdCS : MonoBehaviour {
 
 	public void Bomb(Vector3 bombPosition){
 		//creates a bombpuff
-		GameObject bombPuff = Instantiate(explosion, (transform.position + bombPosition)/2, Quaternion.identity) as GameObject;
+		GameObject bombPuff = Instantiate(explosion, (transform.position + bombPosition)/2, Quaternion.identity);
 		Destroy(bombPuff, 1f);
 
 		if(!lastBird){
