@@ -28,13 +28,12 @@ public class EnemyBirdJS : MonoBehaviour
         if (!fall && !dead)
         {
             Vector3 position = transform.position;
-            position.x = transform.position.x - speed * Time.deltaTime;
+            position.x -= speed * Time.deltaTime;
             transform.position = position;
             // The sine uses x rather than time, so the path depends only on position. The
             // amplitude is upDownPos and the frequency is upDownRate per world unit.
-            float y = startPos.y + Mathf.Sin(transform.position.x * upDownRate) * upDownPos;
             Vector3 newPosition = transform.position;
-            newPosition.y = y;
+            newPosition.y = startPos.y + Mathf.Sin(transform.position.x * upDownRate) * upDownPos;
             transform.position = newPosition;
         }
 
@@ -75,9 +74,8 @@ public class EnemyBirdJS : MonoBehaviour
     {
         disappearTime += Time.deltaTime;
         // Goes from opaque to invisible over one second; after that the object is destroyed.
-        float a = Mathf.Lerp(1f, 0f, disappearTime);
         Color color = GetComponent<SpriteRenderer>().color;
-        color.a = a;
+        color.a = Mathf.Lerp(1f, 0f, disappearTime);
         GetComponent<SpriteRenderer>().color = color;
         if (disappearTime > 1f)
         {

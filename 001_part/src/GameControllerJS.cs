@@ -45,19 +45,10 @@ public class GameControllerJS : MonoBehaviour
     private int _lastBirdNum;
     private float sw;
     private float sh;
-    private Rect[] buttonRect = new[] {
-        new Rect(0f, 0f, 0f, 0f),
-        new Rect(0f, 0f, 0f, 0f),
-        new Rect(0f, 0f, 0f, 0f) };
-    private Rect[] iconRect = new[] {
-        new Rect(0f, 0f, 0f, 0f),
-        new Rect(0f, 0f, 0f, 0f),
-        new Rect(0f, 0f, 0f, 0f) };
+    private Rect[] buttonRect = new Rect[3];
+    private Rect[] iconRect = new Rect[3];
     private Rect textRect;
-    private Rect[] starRect = new[] {
-        new Rect(0f, 0f, 0f, 0f),
-        new Rect(0f, 0f, 0f, 0f),
-        new Rect(0f, 0f, 0f, 0f) };
+    private Rect[] starRect = new Rect[3];
     private bool soundOn = true;
     public float distance = 0.5f;
 

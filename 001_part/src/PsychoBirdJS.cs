@@ -72,7 +72,7 @@ public class PsychoBirdJS : MonoBehaviour
 
         // A drag of 0.25 is set only on touching the ground, so it serves as a landed flag.
         // Together with checkVel (2 s after the throw), a near-stopped bird counts as spent.
-        if (!dead && checkVel && rigid.drag == 0.25f && !(rigid.velocity.magnitude > 0.35f))
+        if (!dead && checkVel && rigid.drag == 0.25f && rigid.velocity.magnitude <= 0.35f)
         {
             Eliminate();
         }
@@ -214,9 +214,8 @@ public class PsychoBirdJS : MonoBehaviour
         }
         dead = true;
         _spTime += Time.deltaTime;
-        float a = Mathf.Lerp(1f, 0f, _spTime);
         Color color = GetComponent<SpriteRenderer>().color;
-        color.a = a;
+        color.a = Mathf.Lerp(1f, 0f, _spTime);
         GetComponent<SpriteRenderer>().color = color;
         if (_spTime > 1f)
         {

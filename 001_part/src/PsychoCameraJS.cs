@@ -91,14 +91,12 @@ public class PsychoCameraJS : MonoBehaviour
         }
 
         //just a function to clamp pos values of camera so shit doesn't go out of view
-        float tempX = Mathf.Clamp(transform.position.x, -xClamp, xClamp);
         Vector3 temp = this.transform.position;
-        temp.x = tempX;
+        temp.x = Mathf.Clamp(temp.x, -xClamp, xClamp);
         transform.position = temp;
 
-        float tempY = Mathf.Clamp(transform.position.y, -yClamp, yClamp);
         Vector3 temp2 = transform.position;
-        temp2.y = tempY;
+        temp2.y = Mathf.Clamp(temp2.y, -yClamp, yClamp);
         transform.position = temp2;
 
         //make sure camera stays inside area plus makes sure camera stays centered on the player not the center of the area

@@ -77,17 +77,16 @@ public class EnemyBirdCS : MonoBehaviour {
 	public void KillBird()
     {
 		Rigidbody2D body = GetComponent<Rigidbody2D>();
-		bool state = false;
 
 		// Turning the animator off, making the body dynamic and the collider solid lets gravity
 		// drop the bird onto the Ground collider.
-		GetComponent<Animator>().enabled = state;
+		GetComponent<Animator>().enabled = false;
 
-		body.isKinematic = state;
-		GetComponent<CircleCollider2D>().isTrigger = state;
+		body.isKinematic = false;
+		GetComponent<CircleCollider2D>().isTrigger = false;
 		// fall stops the flight path and the trigger checks; the chained assignment also flips the
 		// sprite upside down.
-		_sprite.flipY = fall = state = true;
+		_sprite.flipY = fall = true;
 
 		// Each call lowers the controller's enemy count once.
 		gameControllerCS.BirdCountUpdate();
