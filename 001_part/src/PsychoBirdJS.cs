@@ -31,7 +31,7 @@ public class PsychoBirdJS : MonoBehaviour
     private GameObject firstDot;
     private Rigidbody2D rigid;
     private Vector3 lastPosition;
-    private float _spTime;
+    private float _disappearTime;
 
     public virtual void OnEnable()
     {
@@ -213,11 +213,11 @@ public class PsychoBirdJS : MonoBehaviour
             ((GameControllerJS)FindObjectOfType(typeof(GameControllerJS))).NextBird();
         }
         dead = true;
-        _spTime += Time.deltaTime;
+        _disappearTime += Time.deltaTime;
         Color color = GetComponent<SpriteRenderer>().color;
-        color.a = Mathf.Lerp(1f, 0f, _spTime);
+        color.a = Mathf.Lerp(1f, 0f, _disappearTime);
         GetComponent<SpriteRenderer>().color = color;
-        if (_spTime > 1f)
+        if (_disappearTime > 1f)
         {
             // GameOver is ignored if the level was already won by this throw.
             if (lastBird)

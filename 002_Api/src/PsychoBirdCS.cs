@@ -41,7 +41,7 @@ public class PsychoBirdCS : MonoBehaviour {
 	Vector3 lastPosition;
 
 	float _animTime;
-	float _spTime;
+	float _disappearTime;
 
 
 	void OnEnable(){
@@ -69,8 +69,8 @@ public class PsychoBirdCS : MonoBehaviour {
 			float dist = Vector2.Distance(transform.position, lastPosition);
 			if( dist > 0.2f){
 				lastPosition = transform.position;
-				GameObject go = Instantiate(dot, transform.position, Quaternion.identity);
-				go.transform.parent = firstDot.transform;
+				GameObject newDot = Instantiate(dot, transform.position, Quaternion.identity);
+				newDot.transform.parent = firstDot.transform;
 			}
 		}
 		//once dead, keep fading the bird out
@@ -135,8 +135,8 @@ public class PsychoBirdCS : MonoBehaviour {
 
 		if(throwned && other.gameObject.tag == "Bird"){
 			other.gameObject.GetComponent<EnemyBirdCS>().KillBird();
-			GameObject a = Instantiate(smokePuff, (transform.position + other.transform.position)/2, Quaternion.identity);
-			Destroy(a,0.3f);
+			GameObject smokePuffClone = Instantiate(smokePuff, (transform.position + other.transform.position)/2, Quaternion.identity);
+			Destroy(smokePuffClone,0.3f);
 		}
 	}
 
@@ -235,25 +235,25 @@ public class PsychoBirdCS : MonoBehaviour {
 
 
 	/// <summary>
-	/// Called every frame once dead; the alpha reaches 0.5 by the time _spTime passes 0.5, and then
-	/// the bird is destroyed.
+	/// Called every frame once dead; the alpha reaches 0.5 by the time _disappearTime passes 0.5, and
+	/// then the bird is destroyed.
 	/// </summary>
 	void Eliminate(){
 		dead = true;
-		_spTime += Time.deltaTime;
+		_disappearTime += Time.deltaTime;
 		//fade away
 		if(animationBool){
 			Color c = GetComponent<SpriteRenderer>().color;
-			c.a = Mathf.Lerp(1f,0f,_spTime);
+			c.a = Mathf.Lerp(1f,0f,_disappearTime);
 			GetComponent<SpriteRenderer>().color = c;	
 		}
 		//destroy the object
-		if(_spTime > 0.5){
+		if(_disappearTime > 0.5){
 			Destroy(firstDot,3f);
 			if(animationBool){
 				// The splash is placed at the bottom edge of the collider.
-				GameObject sp = Instantiate(splash, transform.position - Vector3.up*circle.radius, Quaternion.identity);
-				Destroy(sp,0.4f);
+				GameObject splashClone = Instantiate(splash, transform.position - Vector3.up*circle.radius, Quaternion.identity);
+				Destroy(splashClone,0.4f);
 			}
 			if(!lastBird){
 				gameControllerCS.ChangeCameraTarget();
